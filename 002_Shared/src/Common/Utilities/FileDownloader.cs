@@ -1,0 +1,128 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Net;
+using System.Threading;
+using Shared.Common.Utilities.Interfaces;
+
+namespace Shared.Common.Utilities
+{
+    /// <summary>
+    /// Downloads one file and blocks until it finishes. Every callback receives the user token.
+    /// </summary>
+    public class FileDownloader<T> : IFileDownloader<T>
+    {
+        private T _UserToken;
+        private Action<T> _DownloadFileCompleted;
+        private Action<T, Exception> _DownloadError;
+        private Action<T, int, long, long> _DownloadProgressChanged;
+        private ManualResetEvent _waitForDownloadFileCompleted = new ManualResetEvent(false);
+
+        #region Public Properties
+
+        public string Url { get; set; }
+
+        public string FilePath { get; set; }
+
+        #endregion
+
+        #region Constructors and Destructors
+
+        public FileDownloader(string url, string filePath)
+        {
+            this.Url = url;
+            this.FilePath = filePath;
+        }
+
+        public FileDownloader(T userToken, string url, string filePath)
+        {
+            this.Url = url;
+            this.FilePath = filePath;
+            _UserToken = userToken;
+        }
+
+        /// <summary>
+        /// Chains to the three-argument constructor, then sets the same fields again.
+        /// </summary>
+        public FileDownloader(T userToken, string url, string filePath,
+            Action<T> downloadFileCompleted,
+            Action<T, int, long, long> downloadProgressChanged) : this(userToken, url, filePath)
+        {
+            this.Url = url;
+            this.FilePath = filePath;
+            _UserToken = userToken;
+            _DownloadFileCompleted = downloadFileCompleted;
+            _DownloadProgressChanged = downloadProgressChanged;
+        }
+
+        public FileDownloader(T userToken, string url, string filePath,
+            Action<T> downloadFileCompleted,
+            Action<T, int, long, long> downloadProgressChanged,
+            Action<T, Exception> downloadError) : this(userToken, url, filePath, downloadFileCompleted, downloadProgressChanged)
+        {
+            this.Url = url;
+            this.FilePath = filePath;
+            _UserToken = userToken;
+            _DownloadFileCompleted = downloadFileCompleted;
+            _DownloadProgressChanged = downloadProgressChanged;
+            _DownloadError = downloadError;
+        }
+
+        #endregion
+
+        #region Public Methods and Operators
+
+        /// <summary>
+        /// Creates the target folder, starts the download and blocks the calling thread until the
+        /// completion handler signals. It always returns 0; errors reach only the error callback.
+        /// </summary>
+        public int DownloadFile()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(this.FilePath));
+
+            // Reset so that a reused instance waits for this download, not an earlier signal.
+            _waitForDownloadFileCompleted.Reset();
+
+            using (CustomWebClient client = new CustomWebClient())
+            {
+                Uri url = new Uri(Url);
+
+                client.DownloadProgressChanged += Client_DownloadProgressChanged;
+                client.DownloadFileCompleted += Client_DownloadFileCompleted;
+                client.DownloadFileAsync(url, this.FilePath);
+
+                _waitForDownloadFileCompleted.WaitOne();
+            }
+
+            return 0;
+        }
+
+        #endregion
+
+        private void Client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                if (_DownloadError != null)
+                {
+                    _DownloadError.Invoke(_UserToken, e.Error);
+                }
+            }
+            else if (_DownloadFileCompleted != null)
+            {
+                _DownloadFileCompleted.Invoke(_UserToken);
+            }
+            // Set after the callbacks, so DownloadFile returns only once they have run.
+            _waitForDownloadFileCompleted.Set();
+        }
+
+        private void Client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
+        {
+            if (_DownloadProgressChanged != null)
+            {
+                // Passes percent, total bytes (-1 when unknown) and bytes received, in that order.
+                _DownloadProgressChanged.Invoke(_UserToken, e.ProgressPercentage, e.TotalBytesToReceive, e.BytesReceived);
+            }
+        }
+    }
+}

@@ -18,7 +18,7 @@ namespace DynActsBLL
                 return false;
             }
 
-            if (offerId != null && !OfferInstallationService.Instance.GetOfferTasks.ContainsKey(offerId))
+            if (offerId == null || !OfferInstallationService.Instance.GetOfferTasks.ContainsKey(offerId))
             {
                 return false;
             }
@@ -37,7 +37,7 @@ namespace DynActsBLL
         public static long Success(string offerId, OfferActionDynamic dynamicAction)
         {
             var unitDelta = GetDelta(dynamicAction);
-            return _timer.ElapsedMilliseconds * unitDelta;
+            return _timer.ElapsedMilliseconds / unitDelta;
         }
 
         private static int GetDelta(OfferActionDynamic dynamicAction)

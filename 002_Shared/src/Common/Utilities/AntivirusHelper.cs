@@ -30,10 +30,10 @@ namespace Shared.Common.Utilities
       // Always returned, even on failure, so callers get an empty list rather than null.
       List<AntiVirusData> antiVirusList = new List<AntiVirusData>();
 
-      // Only a major version of exactly 6 selects SecurityCenter2. Major 10 therefore falls back
-      // to the legacy SecurityCenter namespace.
+      // A major version of 6 or more (Vista on) selects SecurityCenter2; older versions use the
+      // legacy SecurityCenter namespace.
       bool isVistaOrNewer = Environment.OSVersion.Platform == PlatformID.Win32NT &&
-                            Environment.OSVersion.Version.Major == 6;
+                            Environment.OSVersion.Version.Major >= 6;
       // Example: machine name PC1 with a major version of 6 gives \\PC1\root\SecurityCenter2.
       string wmiNamespace = "\\\\" + Environment.MachineName + (isVistaOrNewer ? "\\root\\SecurityCenter2" : "\\root\\SecurityCenter");
       

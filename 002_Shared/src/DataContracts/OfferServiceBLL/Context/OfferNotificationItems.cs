@@ -7,6 +7,7 @@ namespace Shared.DataContracts.OfferServiceBLL.Context
 	/// <summary>
 	/// History for one offer. Frequency starts at 14, the same as NotificationData.
 	/// </summary>
+	[DataContract]
 	public class OfferNotificationItems : IOfferNotificationItems
 	{
 		private int _frequency = 14;

@@ -1,0 +1,7 @@
+namespace Shared.Common.Utilities.ActiveWindowHelper
+{
+    public interface IWindowEntry
+    {
+        string ProcessName { get; }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using Shared.DataContracts.OfferServiceBLL.Models;
+
+namespace Shared.Common.Utilities.Interfaces
+{
+    public interface IAntivirusHelper
+    {
+        List<AntiVirusData> GetAntiViruses();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Shared.Common.Utilities.Interfaces
+{
+    public interface IDateTimeProvider
+    {
+        DateTime GetDateTime();
+    }
+}

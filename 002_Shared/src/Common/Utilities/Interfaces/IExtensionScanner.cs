@@ -1,0 +1,7 @@
+namespace Shared.Common.Utilities.Interfaces
+{
+    public interface IExtensionScanner
+    {
+        bool IsExtensionInstalled(string extensionId, bool forceToReloadLExtensionList = false);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Shared.Common.Utilities.Interfaces
+{
+    public interface IHardwareHelper
+    {
+        long GetTotalPhysicalMemory();
+
+        long GetFreeDiskSpaceInWindowDrive();
+    }
+}

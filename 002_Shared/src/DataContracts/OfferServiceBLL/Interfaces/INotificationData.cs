@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using Shared.DataContracts.OfferServiceBLL.Context;
+
+namespace Shared.DataContracts.OfferServiceBLL.Interfaces
+{
+    public interface INotificationData
+    {
+        List<OfferNotificationItems> OffersShawn { get; }
+    }
+}

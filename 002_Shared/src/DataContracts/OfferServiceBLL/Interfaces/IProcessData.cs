@@ -1,0 +1,6 @@
+namespace Shared.DataContracts.OfferServiceBLL.Interfaces
+{
+    public interface IProcessData
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Shared.DataContracts.OfferServiceBLL.Models
+{
+    public class BrowserDataInfo
+    {
+        public string Family { get; set; }
+
+        public string Version { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Shared.DataContracts.OfferServiceSDK.Context
+{
+    public class OfferAction
+    {
+        public List<OfferActionDynamic> Dynamic { get; set; }
+    }
+}

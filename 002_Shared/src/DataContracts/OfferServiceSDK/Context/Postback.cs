@@ -1,0 +1,6 @@
+namespace Shared.DataContracts.OfferServiceSDK.Context
+{
+    public class Postback
+    {
+    }
+}

@@ -1,8 +1,10 @@
 // Stand-in for the WMI client of System.Management, which Mono does not implement. It answers
 // "SELECT * FROM Class [WHERE prop = 'value']" from the repository file wmi.json beside the
-// program: { "root\\namespace": { "Class": [ { "prop": value, ... } ] } }.
+// program: { "root\\namespace": { "Class": [ { "prop": value, ... } ] } }. It holds no handles, so
+// disposing its objects releases nothing.
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -11,7 +13,7 @@ using Newtonsoft.Json.Linq;
 
 namespace System.Management
 {
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : Component
     {
         private readonly string _scope;
         private readonly string _query;
@@ -50,7 +52,7 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectCollection : IEnumerable<ManagementBaseObject>
+    public class ManagementObjectCollection : IEnumerable<ManagementBaseObject>, IDisposable
     {
         private readonly List<ManagementBaseObject> _objects;
 
@@ -64,9 +66,13 @@ namespace System.Management
         public IEnumerator<ManagementBaseObject> GetEnumerator() => _objects.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        public void Dispose()
+        {
+        }
     }
 
-    public class ManagementBaseObject
+    public class ManagementBaseObject : Component
     {
         private readonly Dictionary<string, object> _properties;
 

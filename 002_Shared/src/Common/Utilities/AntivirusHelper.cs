@@ -41,24 +41,28 @@ namespace Shared.Common.Utilities
       {
         // Any WMI failure, such as a missing namespace or access being denied, is caught below and
         // yields the empty list.
-        ManagementObjectSearcher wmiData = new ManagementObjectSearcher(wmiNamespace, "SELECT * FROM AntivirusProduct");
-        ManagementObjectCollection data = wmiData.Get();
-
-        if (data.Count > 0)
+        using (ManagementObjectSearcher wmiData = new ManagementObjectSearcher(wmiNamespace, "SELECT * FROM AntivirusProduct"))
+        using (ManagementObjectCollection data = wmiData.Get())
         {
-          foreach (ManagementBaseObject managementBaseObject in data)
+          if (data.Count > 0)
           {
-            // A missing productState is treated as 0. A non-numeric value throws and abandons the
-            // rest of the enumeration.
-            int state = int.Parse(managementBaseObject["productState"]?.ToString() ?? "0");
-            // State is filled only on the SecurityCenter2 path and CompanyName only on the legacy
-            // path. The other field is always an empty string.
-            antiVirusList.Add(new AntiVirusData
-                              {
-                                ProductName = managementBaseObject["displayName"].ToString(),
-                                State = isVistaOrNewer ? GetAvInfoFromState(state) : string.Empty,
-                                CompanyName = (!isVistaOrNewer) ? (managementBaseObject["companyName"].ToString()) : string.Empty
-                              });
+            foreach (ManagementBaseObject managementBaseObject in data)
+            {
+              using (managementBaseObject)
+              {
+                // A missing productState is treated as 0. A non-numeric value throws and abandons the
+                // rest of the enumeration.
+                int state = int.Parse(managementBaseObject["productState"]?.ToString() ?? "0");
+                // State is filled only on the SecurityCenter2 path and CompanyName only on the legacy
+                // path. The other field is always an empty string.
+                antiVirusList.Add(new AntiVirusData
+                                  {
+                                    ProductName = managementBaseObject["displayName"].ToString(),
+                                    State = isVistaOrNewer ? GetAvInfoFromState(state) : string.Empty,
+                                    CompanyName = (!isVistaOrNewer) ? (managementBaseObject["companyName"].ToString()) : string.Empty
+                                  });
+              }
+            }
           }
         }
       }

@@ -227,35 +227,37 @@ namespace Shared.Common.Utilities
         // XP".
         if (OSData.Current.ProductName.IndexOf("Windows XP", StringComparison.OrdinalIgnoreCase) < 0)
         {
-          RegistryKey userChoice = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\Shell\Associations\UrlAssociations\http\UserChoice", false);
-          if (userChoice != null)
+          using (RegistryKey userChoice = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\Shell\Associations\UrlAssociations\http\UserChoice", false))
           {
-            // If the key exists but has no Progid value, this throws, and the method returns
-            // "Unknown".
-            string browserName = userChoice.GetValue("Progid").ToString();
-            if (BrowsersLookup.ContainsKey(browserName))
+            if (userChoice != null)
             {
-              return BrowsersLookup[browserName];
-            }
-            else
-            {
-              // Substring matching uses dictionary enumeration order, so the first key contained
-              // in the ProgId wins. For example, "ChromeHTML.ABC" maps to Google Chrome.
-              var browserSubstructure = BrowsersLookup.Where(browser => browserName.Contains(browser.Key));
-              if (browserSubstructure.Any())
+              // If the key exists but has no Progid value, this throws, and the method returns
+              // "Unknown".
+              string browserName = userChoice.GetValue("Progid").ToString();
+              if (BrowsersLookup.ContainsKey(browserName))
               {
-                return browserSubstructure.ElementAt(0).Value;
+                return BrowsersLookup[browserName];
               }
               else
               {
-                // An unrecognised ProgId is returned as is, and it then has no version lookup.
-                return browserName;
+                // Substring matching uses dictionary enumeration order, so the first key contained
+                // in the ProgId wins. For example, "ChromeHTML.ABC" maps to Google Chrome.
+                var browserSubstructure = BrowsersLookup.Where(browser => browserName.Contains(browser.Key));
+                if (browserSubstructure.Any())
+                {
+                  return browserSubstructure.ElementAt(0).Value;
+                }
+                else
+                {
+                  // An unrecognised ProgId is returned as is, and it then has no version lookup.
+                  return browserName;
+                }
               }
             }
-          }
-          else
-          {
-            return GetDefaultBrowserFromHttpKey();
+            else
+            {
+              return GetDefaultBrowserFromHttpKey();
+            }
           }
         }
         else

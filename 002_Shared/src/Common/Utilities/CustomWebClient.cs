@@ -26,8 +26,7 @@ namespace Shared.Common.Utilities
 
       WebResponse response = null;
 
-      // Errors are logged and swallowed, so callers of WebClient methods may receive a null
-      // response instead of an exception.
+      // Errors are logged and rethrown, so callers of WebClient methods receive the real error.
       try
       {
         response = base.GetWebResponse(request);
@@ -36,6 +35,7 @@ namespace Shared.Common.Utilities
       {
         _logWriter.Error("Error getting web response from " + request.RequestUri + ": " + ex);
         Console.WriteLine(ex);
+        throw;
       }
       return response;
     }

@@ -20,12 +20,14 @@ namespace Shared.Common.Utilities
         {
             try
             {
-                var totalAvailableMemorry = new PerformanceCounter("Memory", "Available MBytes");
-                var totalAvailableBytes = default(long);
+                using (var totalAvailableMemorry = new PerformanceCounter("Memory", "Available MBytes"))
+                {
+                    var totalAvailableBytes = default(long);
 
-                long.TryParse(totalAvailableMemorry.NextValue().ToString(), out totalAvailableBytes);
+                    long.TryParse(totalAvailableMemorry.NextValue().ToString(), out totalAvailableBytes);
 
-                return totalAvailableBytes;
+                    return totalAvailableBytes;
+                }
             }
             catch (Exception ex)
             {

@@ -21,14 +21,19 @@ namespace DynActsBLL
 
             try
             {
-                var searcher = new ManagementObjectSearcher(@"root\CIMV2", "SELECT * FROM Win32_Service WHERE name = 'vmcompute'");
-
-                foreach (var service in searcher.Get())
+                using (var searcher = new ManagementObjectSearcher(@"root\CIMV2", "SELECT * FROM Win32_Service WHERE name = 'vmcompute'"))
+                using (var services = searcher.Get())
                 {
-                    if ((service["State"]).ToString() == "Running")
+                    foreach (var service in services)
                     {
-                        result = true;
-                        break;
+                        using (service)
+                        {
+                            if ((service["State"]).ToString() == "Running")
+                            {
+                                result = true;
+                                break;
+                            }
+                        }
                     }
                 }
             }

@@ -16,7 +16,7 @@ namespace Shared.Common.Utilities
         private Action<T> _DownloadFileCompleted;
         private Action<T, Exception> _DownloadError;
         private Action<T, int, long, long> _DownloadProgressChanged;
-        private ManualResetEvent _waitForDownloadFileCompleted = new ManualResetEvent(false);
+        private ManualResetEvent _waitForDownloadFileCompleted;
 
         #region Public Properties
 
@@ -80,9 +80,9 @@ namespace Shared.Common.Utilities
         {
             Directory.CreateDirectory(Path.GetDirectoryName(this.FilePath));
 
-            // Reset so that a reused instance waits for this download, not an earlier signal.
-            _waitForDownloadFileCompleted.Reset();
-
+            // A new event for each download, so that a reused instance waits for this download, not an
+            // earlier signal; it is released when the download ends.
+            using (_waitForDownloadFileCompleted = new ManualResetEvent(false))
             using (CustomWebClient client = new CustomWebClient())
             {
                 Uri url = new Uri(Url);

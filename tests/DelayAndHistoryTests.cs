@@ -91,7 +91,7 @@ namespace Tests
 
             service.NotificationInfo = new NotificationData();
             service.Initialize();
-            var entry = Assert.Single(service.NotificationInfo.OffersShawn);
+            var entry = Assert.Single(service.NotificationInfo.OffersShown);
             Assert.Equal("history-1", entry.OfferId);
             Assert.True(entry.IsAccepted);
         }

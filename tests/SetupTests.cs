@@ -55,7 +55,7 @@ namespace Tests
                 Assert.Contains("Sample Player installed", output);
                 Assert.True(File.Exists(Path.Combine(offersFolder, "SamplePlayer.exe")));
                 Assert.False(File.Exists(Path.Combine(offersFolder, "SampleCleaner.exe")));
-                var offers = NotificationBundleService.Instance.NotificationInfo.OffersShawn;
+                var offers = NotificationBundleService.Instance.NotificationInfo.OffersShown;
                 Assert.Equal(new[] { "offer-1:True", "offer-2:False" }, offers.Select(o => o.OfferId + ":" + o.IsAccepted).OrderBy(o => o));
                 Assert.Contains("offer-2", File.ReadAllText(history));
                 var shown = (int)Registry.GetValue(@"HKEY_CURRENT_USER\Software\UT008\Offers\offer-1", "LastShown", null);

@@ -76,19 +76,19 @@ namespace Shared.Common.Utilities
                 OfferNotificationItems newOfferNotificationItem = new OfferNotificationItems
                 {
                     OfferId = offerData.OfferId,
-                    LastShawn = DateTimeProvider.GetDateTime(),
+                    LastShown = DateTimeProvider.GetDateTime(),
                     IsAccepted = offerData.IsAccepted.GetValueOrDefault()
                 };
 
-                int i = _notificationInfo.OffersShawn.FindIndex(item => item.OfferId == offerData.OfferId);
+                int i = _notificationInfo.OffersShown.FindIndex(item => item.OfferId == offerData.OfferId);
 
                 if (i == -1)
                 {
-                    _notificationInfo.OffersShawn.Add(newOfferNotificationItem);
+                    _notificationInfo.OffersShown.Add(newOfferNotificationItem);
                 }
                 else
                 {
-                    _notificationInfo.OffersShawn[i] = newOfferNotificationItem;
+                    _notificationInfo.OffersShown[i] = newOfferNotificationItem;
                 }
 
             }

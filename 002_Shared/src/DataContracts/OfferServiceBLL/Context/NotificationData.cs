@@ -39,7 +39,7 @@ namespace Shared.DataContracts.OfferServiceBLL.Context
 		/// The member is named "offers" and its list starts empty, not null.
 		/// </summary>
 		[DataMember(Name = "offers", EmitDefaultValue = false)]
-		public List<OfferNotificationItems> OffersShawn
+		public List<OfferNotificationItems> OffersShown
 		{
 			get { return _offersShown; }
 			set { _offersShown = value; }

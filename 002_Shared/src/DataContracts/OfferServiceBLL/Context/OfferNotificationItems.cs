@@ -30,6 +30,6 @@ namespace Shared.DataContracts.OfferServiceBLL.Context
 		/// entry.
 		/// </summary>
 		[DataMember(Name = "lastshown", EmitDefaultValue = false)]
-		public DateTime LastShawn { get; set; }
+		public DateTime LastShown { get; set; }
 	}
 }

@@ -5,6 +5,6 @@ namespace Shared.DataContracts.OfferServiceBLL.Interfaces
 {
     public interface INotificationData
     {
-        List<OfferNotificationItems> OffersShawn { get; }
+        List<OfferNotificationItems> OffersShown { get; }
     }
 }

@@ -28,14 +28,14 @@ namespace Shared.Common.Utilities
     private const string _ucBrowserProcessName = "UCBrowser";
     
     private const string _chromeRegistryKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\chrome.exe";
-    private const string _firefoxRegsitryKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\firefox.exe";
+    private const string _firefoxRegistryKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\firefox.exe";
     private const string _braveRegistryKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\brave.exe";
     private const string _operaRegistryKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\opera.exe";
     private const string _avastRegistryKey = @"SOFTWARE\AVAST Software\Browser\Update";
     private const string _secureBrowser360RegistryKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\360se6.exe";
     private const string _ucBrowserRegistryKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\UCBrowser.exe";
     private const string _edgeFilePath = @"C:\Windows\SystemApps\Microsoft.MicrosoftEdge_8wekyb3d8bbwe\MicrosoftEdge.exe";
-    private const string _ieRegsitryKey = @"Software\Microsoft\Internet Explorer";
+    private const string _ieRegistryKey = @"Software\Microsoft\Internet Explorer";
     
     private readonly string _chromeFilePath;
     private readonly string _firefoxFilePath;
@@ -127,8 +127,8 @@ namespace Shared.Common.Utilities
       return new Dictionary<string, BrowserDataInfo>
               {
                 {_chromeProcessName.ToLower(), new BrowserDataInfo{ Family = "Google Chrome", Version = GetBrowserVersion(_chromeFilePath, _chromeRegistryKey) }},
-                {_firefoxProcessName.ToLower(), new BrowserDataInfo{ Family = "Firefox", Version = GetBrowserVersion(_firefoxFilePath, _firefoxRegsitryKey) }},
-                {_ieProcessName.ToLower(), new BrowserDataInfo{ Family = "Internet Explorer", Version = GetBrowserVersion(string.Empty, _ieRegsitryKey, true) }},
+                {_firefoxProcessName.ToLower(), new BrowserDataInfo{ Family = "Firefox", Version = GetBrowserVersion(_firefoxFilePath, _firefoxRegistryKey) }},
+                {_ieProcessName.ToLower(), new BrowserDataInfo{ Family = "Internet Explorer", Version = GetBrowserVersion(string.Empty, _ieRegistryKey, true) }},
                 {_edgeProcessName.ToLower(), new BrowserDataInfo{ Family = "Edge", Version = GetBrowserVersion(_edgeFilePath, string.Empty)}},
                 {_operaProcessName.ToLower(), new BrowserDataInfo{ Family = "Opera", Version = GetBrowserVersion(string.Empty, _operaRegistryKey)}},
                 {_safariProcessName.ToLower(), new BrowserDataInfo{ Family = "Safari", Version = ""}},
@@ -166,7 +166,7 @@ namespace Shared.Common.Utilities
     {
       BrowserDataInfo browserDataInfo = new BrowserDataInfo();
       browserDataInfo.Family = GetDefaultBrowserName();
-      browserDataInfo.Version = GetBrowserVerion(browserDataInfo.Family);
+      browserDataInfo.Version = GetBrowserVersionByFamily(browserDataInfo.Family);
 
       return browserDataInfo;
     }
@@ -175,7 +175,7 @@ namespace Shared.Common.Utilities
     /// The case labels must match the family strings produced by BrowsersLookup and GetBrowserList.
     /// Families with no case, including Safari and raw ProgIds, get an empty version.
     /// </summary>
-    private string GetBrowserVerion(string browserFamilyName)
+    private string GetBrowserVersionByFamily(string browserFamilyName)
     {
       string browserVersion = "";
       if (browserFamilyName != null)
@@ -186,10 +186,10 @@ namespace Shared.Common.Utilities
           browserVersion = GetBrowserVersion(_chromeFilePath, _chromeRegistryKey);
           break;
         case "Firefox":
-          browserVersion = GetBrowserVersion(_firefoxFilePath, _firefoxRegsitryKey);
+          browserVersion = GetBrowserVersion(_firefoxFilePath, _firefoxRegistryKey);
           break;
         case "Internet Explorer":
-          browserVersion = GetBrowserVersion(string.Empty, _ieRegsitryKey, true);
+          browserVersion = GetBrowserVersion(string.Empty, _ieRegistryKey, true);
           break;
         case "Edge":
           browserVersion = GetBrowserVersion(_edgeFilePath, string.Empty);
@@ -242,10 +242,10 @@ namespace Shared.Common.Utilities
               {
                 // Substring matching uses dictionary enumeration order, so the first key contained
                 // in the ProgId wins. For example, "ChromeHTML.ABC" maps to Google Chrome.
-                var browserSubstructure = BrowsersLookup.Where(browser => browserName.Contains(browser.Key));
-                if (browserSubstructure.Any())
+                var matchingBrowsers = BrowsersLookup.Where(browser => browserName.Contains(browser.Key));
+                if (matchingBrowsers.Any())
                 {
-                  return browserSubstructure.ElementAt(0).Value;
+                  return matchingBrowsers.ElementAt(0).Value;
                 }
                 else
                 {
@@ -356,11 +356,11 @@ namespace Shared.Common.Utilities
       {
         // This reads the HTTP open command. Example: "C:\App\b.exe" -- "%1" becomes c:\app\b.exe
         // -- %1 before trimming.
-        using (RegistryKey userChoice = Registry.ClassesRoot.OpenSubKey(@"HTTP\shell\open\command", false))
+        using (RegistryKey httpCommand = Registry.ClassesRoot.OpenSubKey(@"HTTP\shell\open\command", false))
         {
-          if (userChoice != null)
+          if (httpCommand != null)
           {
-            string defaultBrowser = userChoice.GetValue(null).ToString().ToLower().Replace("\"", "");
+            string defaultBrowser = httpCommand.GetValue(null).ToString().ToLower().Replace("\"", "");
             if (!defaultBrowser.EndsWith("exe"))
             {
               // Cuts the command after the last ".exe". If no ".exe" is present, the index is -1
@@ -369,10 +369,10 @@ namespace Shared.Common.Utilities
             }
 
             // The comparison ignores case, so "chrome.exe" in the path maps to Google Chrome.
-            var browserSubstructure = BrowsersLookup.Where(br => defaultBrowser.ToLower().Contains(br.Key.ToLower()));
-            if (browserSubstructure.Any())
+            var matchingBrowsers = BrowsersLookup.Where(br => defaultBrowser.ToLower().Contains(br.Key.ToLower()));
+            if (matchingBrowsers.Any())
             {
-              var browser = browserSubstructure.ElementAt(0);
+              var browser = matchingBrowsers.ElementAt(0);
               return browser.Value;
             }
             else

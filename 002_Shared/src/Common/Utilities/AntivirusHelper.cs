@@ -90,22 +90,22 @@ namespace Shared.Common.Utilities
 
       foreach (int avState in avStates)
       {
-        string state1Desc = "" + ((_WSC_AV_INFO) avState);
-        string state2Desc = ((_WSC_AV_INFO) avState).ToDescriptionString();
+        string stateName = ((_WSC_AV_INFO) avState).ToString();
+        string stateDescription = ((_WSC_AV_INFO) avState).ToDescriptionString();
 
         // Members whose names end in _MASK are reported when none of their bits are set. All other
         // flags are reported when any of their bits is set.
-        if (state1Desc.EndsWith("_MASK"))
+        if (stateName.EndsWith("_MASK"))
         {
           // Example: state 0x00041000 has no bits in 0xFF, so "Definations are up to date" is
           // appended.
           if ((state & avState) == 0)
-            stateInfo.Append(state2Desc + ",");
+            stateInfo.Append(stateDescription + ",");
         }
         else
         {
           if ((state & avState) != 0)
-            stateInfo.Append(state2Desc + ",");
+            stateInfo.Append(stateDescription + ",");
         }
       }
 

@@ -36,22 +36,22 @@ namespace Shared.Common.Utilities
         /// </summary>
         public TResult GetFuncResult<TResult>(IAsyncResult asyncResult)
         {
-            var @delegate = (AsyncResult) asyncResult;
-            var func = (Func<TResult>) @delegate.AsyncDelegate;
+            var asyncCall = (AsyncResult) asyncResult;
+            var func = (Func<TResult>) asyncCall.AsyncDelegate;
             return func.EndInvoke(asyncResult);
         }
 
         public TResult GetFuncResult<T, TResult>(IAsyncResult asyncResult)
         {
-            var @delegate = (AsyncResult) asyncResult;
-            var func = (Func<T, TResult>) @delegate.AsyncDelegate;
+            var asyncCall = (AsyncResult) asyncResult;
+            var func = (Func<T, TResult>) asyncCall.AsyncDelegate;
             return func.EndInvoke(asyncResult);
         }
 
         public TResult GetFuncResult<T1, T2, TResult>(IAsyncResult asyncResult)
         {
-            var @delegate = (AsyncResult)asyncResult;
-            var func = (Func<T1, T2, TResult>)@delegate.AsyncDelegate;
+            var asyncCall = (AsyncResult)asyncResult;
+            var func = (Func<T1, T2, TResult>)asyncCall.AsyncDelegate;
             return func.EndInvoke(asyncResult);
         }
 

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using Shared.Common.Utilities.Interfaces;
 using Shared.Common.Utilities.Logging;
-using DriveInfo = System.IO.DriveInfo;
 
 namespace Shared.Common.Utilities
 {
@@ -20,13 +19,13 @@ namespace Shared.Common.Utilities
         {
             try
             {
-                using (var totalAvailableMemorry = new PerformanceCounter("Memory", "Available MBytes"))
+                using (var availableMemoryCounter = new PerformanceCounter("Memory", "Available MBytes"))
                 {
-                    var totalAvailableBytes = default(long);
+                    var availableMegabytes = default(long);
 
-                    long.TryParse(totalAvailableMemorry.NextValue().ToString(), out totalAvailableBytes);
+                    long.TryParse(availableMemoryCounter.NextValue().ToString(), out availableMegabytes);
 
-                    return totalAvailableBytes;
+                    return availableMegabytes;
                 }
             }
             catch (Exception ex)
@@ -45,16 +44,16 @@ namespace Shared.Common.Utilities
         {
             try
             {
-                var path = System.Environment.ExpandEnvironmentVariables("%SystemRoot%");
+                var path = Environment.ExpandEnvironmentVariables("%SystemRoot%");
                 var systemDriveName = Path.GetPathRoot(path);
                 var drives = DriveInfo.GetDrives();
 
-                var systemDirve = drives.FirstOrDefault(w => string.Compare(w.RootDirectory.Name, systemDriveName, StringComparison.OrdinalIgnoreCase) == 0) ??
+                var systemDrive = drives.FirstOrDefault(w => string.Compare(w.RootDirectory.Name, systemDriveName, StringComparison.OrdinalIgnoreCase) == 0) ??
                                   drives.FirstOrDefault(w => w.DriveType == DriveType.Fixed);
 
-                if (systemDirve != null)
+                if (systemDrive != null)
                 {
-                    return systemDirve.AvailableFreeSpace / 1024 / 1024;
+                    return systemDrive.AvailableFreeSpace / 1024 / 1024;
                 }
             }
             catch (Exception ex)

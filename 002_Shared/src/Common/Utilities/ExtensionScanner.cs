@@ -29,11 +29,11 @@ namespace Shared.Common.Utilities
 
         #region Public Methods and Operators
 
-        public bool IsExtensionInstalled(string extensionId, bool forceToReloadLExtensionList = false)
+        public bool IsExtensionInstalled(string extensionId, bool forceToReloadExtensionList = false)
         {
-            if (_extensionList == null || forceToReloadLExtensionList)
+            if (_extensionList == null || forceToReloadExtensionList)
             {
-                _extensionList = this.GetExtensionList(forceToReloadLExtensionList);
+                _extensionList = this.GetExtensionList(forceToReloadExtensionList);
             }
 
             // Case-insensitive match through ToLower. extensionId must not be null.
@@ -42,16 +42,16 @@ namespace Shared.Common.Utilities
 
         #endregion
 
-        private List<UsersExtensionInfo> GetExtensionList(bool forceToReloadLExtensionList = false)
+        private List<UsersExtensionInfo> GetExtensionList(bool forceToReloadExtensionList = false)
         {
             // Without force, each browser's already loaded list is reused; only a forced call
             // scans again.
-            if (forceToReloadLExtensionList)
+            if (forceToReloadExtensionList)
             {
-                _extensions.ForEach(s => s.LoadExtentionList());
+                _extensions.ForEach(s => s.LoadExtensionList());
             }
 
-            return _extensions.SelectMany(s => s.ExtentionList).ToList();
+            return _extensions.SelectMany(s => s.ExtensionList).ToList();
         }
     }
 }

@@ -13,18 +13,18 @@ namespace Shared.Common.Utilities.BrowserExtensions
     {
         public static ChromeExtension Instance { get; } = new ChromeExtension();
 
-        public List<UsersExtensionInfo> ExtentionList { get; private set; }
+        public List<UsersExtensionInfo> ExtensionList { get; private set; }
 
         private ChromeExtension()
         {
-            LoadExtentionList();
+            LoadExtensionList();
         }
 
-        public void LoadExtentionList()
+        public void LoadExtensionList()
         {
             var userData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Google", "Chrome", "User Data");
 
-            ExtentionList = (Directory.Exists(userData) ? Directory.GetDirectories(userData) : new string[0])
+            ExtensionList = (Directory.Exists(userData) ? Directory.GetDirectories(userData) : new string[0])
                 .Select(profile => Path.Combine(profile, "Extensions"))
                 .Where(Directory.Exists)
                 .SelectMany(Directory.GetDirectories)

@@ -13,18 +13,18 @@ namespace Shared.Common.Utilities.BrowserExtensions
     {
         public static FireFoxExtension Instance { get; } = new FireFoxExtension();
 
-        public List<UsersExtensionInfo> ExtentionList { get; private set; }
+        public List<UsersExtensionInfo> ExtensionList { get; private set; }
 
         private FireFoxExtension()
         {
-            LoadExtentionList();
+            LoadExtensionList();
         }
 
-        public void LoadExtentionList()
+        public void LoadExtensionList()
         {
             var profiles = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Mozilla", "Firefox", "Profiles");
 
-            ExtentionList = (Directory.Exists(profiles) ? Directory.GetDirectories(profiles) : new string[0])
+            ExtensionList = (Directory.Exists(profiles) ? Directory.GetDirectories(profiles) : new string[0])
                 .Select(profile => Path.Combine(profile, "extensions"))
                 .Where(Directory.Exists)
                 .SelectMany(Directory.GetFileSystemEntries)

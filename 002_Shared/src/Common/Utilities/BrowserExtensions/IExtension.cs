@@ -4,8 +4,8 @@ namespace Shared.Common.Utilities.BrowserExtensions
 {
     public interface IExtension
     {
-        void LoadExtentionList();
+        void LoadExtensionList();
 
-        List<UsersExtensionInfo> ExtentionList { get; }
+        List<UsersExtensionInfo> ExtensionList { get; }
     }
 }

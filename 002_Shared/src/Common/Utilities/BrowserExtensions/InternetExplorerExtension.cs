@@ -15,16 +15,16 @@ namespace Shared.Common.Utilities.BrowserExtensions
 
         public static InternetExplorerExtension Instance { get; } = new InternetExplorerExtension();
 
-        public List<UsersExtensionInfo> ExtentionList { get; private set; }
+        public List<UsersExtensionInfo> ExtensionList { get; private set; }
 
         private InternetExplorerExtension()
         {
-            LoadExtentionList();
+            LoadExtensionList();
         }
 
-        public void LoadExtentionList()
+        public void LoadExtensionList()
         {
-            ExtentionList = GetSubKeyNames(Registry.LocalMachine, _extensionsKey)
+            ExtensionList = GetSubKeyNames(Registry.LocalMachine, _extensionsKey)
                 .Concat(GetSubKeyNames(Registry.CurrentUser, _extensionsKey))
                 .Concat(GetSubKeyNames(Registry.LocalMachine, _browserHelperObjectsKey))
                 .Select(id => new UsersExtensionInfo { ExtId = id })

@@ -2,6 +2,6 @@ namespace Shared.Common.Utilities.Interfaces
 {
     public interface IExtensionScanner
     {
-        bool IsExtensionInstalled(string extensionId, bool forceToReloadLExtensionList = false);
+        bool IsExtensionInstalled(string extensionId, bool forceToReloadExtensionList = false);
     }
 }

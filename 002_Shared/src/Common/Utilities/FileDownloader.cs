@@ -12,10 +12,10 @@ namespace Shared.Common.Utilities
     /// </summary>
     public class FileDownloader<T> : IFileDownloader<T>
     {
-        private T _UserToken;
-        private Action<T> _DownloadFileCompleted;
-        private Action<T, Exception> _DownloadError;
-        private Action<T, int, long, long> _DownloadProgressChanged;
+        private T _userToken;
+        private Action<T> _downloadFileCompleted;
+        private Action<T, Exception> _downloadError;
+        private Action<T, int, long, long> _downloadProgressChanged;
         private ManualResetEvent _waitForDownloadFileCompleted;
 
         #region Public Properties
@@ -38,7 +38,7 @@ namespace Shared.Common.Utilities
         {
             this.Url = url;
             this.FilePath = filePath;
-            _UserToken = userToken;
+            _userToken = userToken;
         }
 
         /// <summary>
@@ -50,9 +50,9 @@ namespace Shared.Common.Utilities
         {
             this.Url = url;
             this.FilePath = filePath;
-            _UserToken = userToken;
-            _DownloadFileCompleted = downloadFileCompleted;
-            _DownloadProgressChanged = downloadProgressChanged;
+            _userToken = userToken;
+            _downloadFileCompleted = downloadFileCompleted;
+            _downloadProgressChanged = downloadProgressChanged;
         }
 
         public FileDownloader(T userToken, string url, string filePath,
@@ -62,10 +62,10 @@ namespace Shared.Common.Utilities
         {
             this.Url = url;
             this.FilePath = filePath;
-            _UserToken = userToken;
-            _DownloadFileCompleted = downloadFileCompleted;
-            _DownloadProgressChanged = downloadProgressChanged;
-            _DownloadError = downloadError;
+            _userToken = userToken;
+            _downloadFileCompleted = downloadFileCompleted;
+            _downloadProgressChanged = downloadProgressChanged;
+            _downloadError = downloadError;
         }
 
         #endregion
@@ -87,8 +87,8 @@ namespace Shared.Common.Utilities
             {
                 Uri url = new Uri(Url);
 
-                client.DownloadProgressChanged += Client_DownloadProgressChanged;
-                client.DownloadFileCompleted += Client_DownloadFileCompleted;
+                client.DownloadProgressChanged += Client_downloadProgressChanged;
+                client.DownloadFileCompleted += Client_downloadFileCompleted;
                 client.DownloadFileAsync(url, this.FilePath);
 
                 _waitForDownloadFileCompleted.WaitOne();
@@ -99,29 +99,29 @@ namespace Shared.Common.Utilities
 
         #endregion
 
-        private void Client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
+        private void Client_downloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
             if (e.Error != null)
             {
-                if (_DownloadError != null)
+                if (_downloadError != null)
                 {
-                    _DownloadError.Invoke(_UserToken, e.Error);
+                    _downloadError.Invoke(_userToken, e.Error);
                 }
             }
-            else if (_DownloadFileCompleted != null)
+            else if (_downloadFileCompleted != null)
             {
-                _DownloadFileCompleted.Invoke(_UserToken);
+                _downloadFileCompleted.Invoke(_userToken);
             }
             // Set after the callbacks, so DownloadFile returns only once they have run.
             _waitForDownloadFileCompleted.Set();
         }
 
-        private void Client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
+        private void Client_downloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
-            if (_DownloadProgressChanged != null)
+            if (_downloadProgressChanged != null)
             {
                 // Passes percent, total bytes (-1 when unknown) and bytes received, in that order.
-                _DownloadProgressChanged.Invoke(_UserToken, e.ProgressPercentage, e.TotalBytesToReceive, e.BytesReceived);
+                _downloadProgressChanged.Invoke(_userToken, e.ProgressPercentage, e.TotalBytesToReceive, e.BytesReceived);
             }
         }
     }

@@ -283,7 +283,7 @@ namespace Shared.Common.Utilities
         /// </summary>
         protected virtual T GetEnumFromString<T>(string item)
         {
-            Exception exception = new Exception();
+            Exception exception;
             T enumItem = default(T);
 
             if (!_enumHelper.ConvertToEnum(item, default(T), out enumItem, out exception))

@@ -188,7 +188,7 @@ namespace Shared.DataContracts.OfferServiceBLL.Models
 							if (singleRuleOr.BeIn.Count > 0)
 							{
 								long tempLongValue = 0;
-								long.TryParse(singleRuleOr.BeIn[0].ToString(), out tempLongValue);
+								long.TryParse(singleRuleOr.BeIn[0], out tempLongValue);
 								_minimumDiskRequired = tempLongValue;
 							}
 
@@ -200,7 +200,7 @@ namespace Shared.DataContracts.OfferServiceBLL.Models
 							if (singleRuleOr.BeIn.Count > 0)
 							{
 								long tempLongValue = 0;
-								long.TryParse(singleRuleOr.BeIn[0].ToString(), out tempLongValue);
+								long.TryParse(singleRuleOr.BeIn[0], out tempLongValue);
 								_minimumMemoryRequired = tempLongValue;
 							}
 
@@ -375,7 +375,7 @@ namespace Shared.DataContracts.OfferServiceBLL.Models
 							if (singleRuleOr.BeIn.Count > 0)
 							{
 								long tempLongValue = 0;
-								long.TryParse(singleRuleOr.BeIn[0].ToString(), out tempLongValue);
+								long.TryParse(singleRuleOr.BeIn[0], out tempLongValue);
 								_minimumDiskRequired = tempLongValue;
 							}
 
@@ -385,7 +385,7 @@ namespace Shared.DataContracts.OfferServiceBLL.Models
 							if (singleRuleOr.BeIn.Count > 0)
 							{
 								long tempLongValue = 0;
-								long.TryParse(singleRuleOr.BeIn[0].ToString(), out tempLongValue);
+								long.TryParse(singleRuleOr.BeIn[0], out tempLongValue);
 								_minimumMemoryRequired = tempLongValue;
 							}
 

@@ -68,10 +68,10 @@ namespace Shared.Common.Utilities
 
             if (errorResponse != null)
             {
-                var streamReader = errorResponse.GetResponseStream();
+                var responseStream = errorResponse.GetResponseStream();
 
                 // Reads the whole response body. A response without a stream throws.
-                using (var reader = new StreamReader(streamReader ?? throw new InvalidOperationException()))
+                using (var reader = new StreamReader(responseStream ?? throw new InvalidOperationException()))
                 {
                     responseBody = reader.ReadToEnd();
                 }

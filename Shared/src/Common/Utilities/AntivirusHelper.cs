@@ -41,12 +41,12 @@ namespace Shared.Common.Utilities
       {
         // Any WMI failure, such as a missing namespace or access being denied, is caught below and
         // yields the empty list.
-        using (ManagementObjectSearcher wmiData = new ManagementObjectSearcher(wmiNamespace, "SELECT * FROM AntivirusProduct"))
-        using (ManagementObjectCollection data = wmiData.Get())
+        using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(wmiNamespace, "SELECT * FROM AntivirusProduct"))
+        using (ManagementObjectCollection products = searcher.Get())
         {
-          if (data.Count > 0)
+          if (products.Count > 0)
           {
-            foreach (ManagementBaseObject managementBaseObject in data)
+            foreach (ManagementBaseObject managementBaseObject in products)
             {
               using (managementBaseObject)
               {
